@@ -1,0 +1,9 @@
+namespace WOMapper.LogEvents
+{
+    /// <summary>
+    /// Declares no members, so it carries no state or behaviour.
+    /// </summary>
+    public class FileWatcher
+    {
+    }
+}
