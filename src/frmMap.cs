@@ -1326,7 +1326,7 @@ namespace WOMapper
         {
 
             // Open the settings dialog.
-            using (var settingsForm = new frmSettings(_settings, logReader: null))
+            using (var settingsForm = new frmSettings(_settings))
             {
                 settingsForm.ShowDialog(this);
             }
@@ -1344,7 +1344,7 @@ namespace WOMapper
         private void miManageAnnotations_Click(object sender, EventArgs e)
         {
             // Show the annotation management dialog, passing in the current sprite list.
-            using (var annotationManagerForm = new frmAnnotationManager(_sprites, _currentMapName, _settings.Author, _settings.GetPassword(), _settings.Verified, logReader: null))
+            using (var annotationManagerForm = new frmAnnotationManager(_sprites, _currentMapName, _settings.Author, _settings.GetPassword(), _settings.Verified))
             {
                 annotationManagerForm.ShowDialog(this);
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
 
@@ -7,10 +8,9 @@ namespace WOMapper.Services
 	/// <summary>
 	/// Values starts empty, so callers can iterate it when nothing fills it.
 	/// </summary>
-	public sealed class AnnotationHubStringListResponse
+	public sealed partial class AnnotationHubStringListResponse
 	{
 		public bool Ok { get; set; }
-		public List<string> Values { get; set; } = new List<string>();
 		public string? Error { get; set; }
 		public string? RawJson { get; set; }
 	}
@@ -18,12 +18,38 @@ namespace WOMapper.Services
 	public sealed class AnnotationHubAuthorsResponse
 	{
 		public bool Ok { get; set; }
-		public List<AnnotationHubRegisteredAuthor> Authors { get; set; } = new List<AnnotationHubRegisteredAuthor>();
+		public List<AnnotationHubAuthor> Authors { get; set; } = new List<AnnotationHubAuthor>();
 		/// <summary>
 		/// Holds plain names alongside the fuller Authors records. Both lists start empty.
 		/// </summary>
 		public List<string> RegisteredAuthors { get; set; } = new List<string>();
 		public string? Error { get; set; }
+
+		/// <summary>
+		/// Reads the authors from a bare JSON array or from the first object property holding a
+		/// non-empty array, as AnnotationHubStringListResponse does. Blank input gives an empty
+		/// response.
+		/// </summary>
+		public static AnnotationHubAuthorsResponse FromJson(string? json)
+		{
+			var response = new AnnotationHubAuthorsResponse();
+			if (string.IsNullOrWhiteSpace(json))
+			{
+				return response;
+			}
+
+			using var document = JsonDocument.Parse(json);
+			var arrays = document.RootElement.ValueKind == JsonValueKind.Object
+				? document.RootElement.EnumerateObject().Select(p => p.Value)
+				: new[] { document.RootElement };
+			var authors = arrays.FirstOrDefault(a => a.ValueKind == JsonValueKind.Array && a.GetArrayLength() > 0);
+			if (authors.ValueKind == JsonValueKind.Array)
+			{
+				response.Authors = JsonSerializer.Deserialize<List<AnnotationHubAuthor>>(authors.GetRawText()) ?? response.Authors;
+			}
+
+			return response;
+		}
 	}
 
 	public sealed class AnnotationHubRegisteredAuthor
@@ -33,20 +59,19 @@ namespace WOMapper.Services
 		public string CreatedAt { get; set; } = string.Empty;
 	}
 
-	public sealed class AnnotationHubExportResponse
+	public sealed partial class AnnotationHubExportResponse
 	{
 		public bool Ok { get; set; }
 		public string? RawJson { get; set; }
 		public string? Error { get; set; }
 	}
 
-	public sealed class AnnotationHubImportRequest
+	public sealed partial class AnnotationHubImportRequest
 	{
 		/// <summary>
 		/// Format tag sent with every upload unless it is replaced.
 		/// </summary>
 		public string Version { get; set; } = "women-map-sync-v1";
-		public string Author { get; set; } = string.Empty;
 		public List<string> Maps { get; set; } = new List<string>();
 		public List<AnnotationHubPayloadItem> Payload { get; set; } = new List<AnnotationHubPayloadItem>();
 		/// <summary>
@@ -70,28 +95,25 @@ namespace WOMapper.Services
 		public string? Date { get; set; } = null;
 	}
 
-	public sealed class AnnotationHubRegisterRequest
+	public sealed partial class AnnotationHubRegisterRequest
 	{
 		public string Username { get; set; } = string.Empty;
-		public string Password { get; set; } = string.Empty;
 	}
 
-	public sealed class AnnotationHubRegisterResponse
+	public sealed partial class AnnotationHubRegisterResponse
 	{
 		public bool Ok { get; set; }
 		public string? Error { get; set; }
 	}
 
-	public sealed class AnnotationHubLoginRequest
+	public sealed partial class AnnotationHubLoginRequest
 	{
 		public string Username { get; set; } = string.Empty;
-		public string Password { get; set; } = string.Empty;
 	}
 
-	public sealed class AnnotationHubLoginResponse
+	public sealed partial class AnnotationHubLoginResponse
 	{
 		public bool Ok { get; set; }
-		public string? AccessToken { get; set; }
 		public string? Error { get; set; }
 	}
 

@@ -3,7 +3,7 @@ using System.Text.Json.Serialization;
 
 namespace WOMapper.Services
 {
-    public sealed class AnnotationHubExportResponse
+    public sealed partial class AnnotationHubExportResponse
     {
         [JsonPropertyName("count")]
         public int Count { get; set; }

@@ -2,7 +2,7 @@ using System.Text.Json.Serialization;
 
 namespace WOMapper.Services
 {
-    public sealed class AnnotationHubImportRequest
+    public sealed partial class AnnotationHubImportRequest
     {
         [JsonPropertyName("author")]
         public string Author { get; set; } = string.Empty;

@@ -5,7 +5,7 @@ namespace WOMapper.Services
     /// <summary>
     /// Login body; blank fields are still sent as empty strings.
     /// </summary>
-    public sealed class AnnotationHubLoginRequest
+    public sealed partial class AnnotationHubLoginRequest
     {
         [JsonPropertyName("author")]
         public string Author { get; set; } = string.Empty;

@@ -3,7 +3,7 @@ using System.Text.Json.Serialization;
 
 namespace WOMapper.Services
 {
-    public sealed class AnnotationHubLoginResponse
+    public sealed partial class AnnotationHubLoginResponse
     {
         [JsonPropertyName("status")]
         public string Status { get; set; } = string.Empty;

@@ -2,7 +2,7 @@ using System.Text.Json.Serialization;
 
 namespace WOMapper.Services
 {
-    public sealed class AnnotationHubRegisterRequest
+    public sealed partial class AnnotationHubRegisterRequest
     {
         [JsonPropertyName("author")]
         public string Author { get; set; } = string.Empty;

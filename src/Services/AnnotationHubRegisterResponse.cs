@@ -3,7 +3,7 @@ using System.Text.Json.Serialization;
 
 namespace WOMapper.Services
 {
-    public sealed class AnnotationHubRegisterResponse
+    public sealed partial class AnnotationHubRegisterResponse
     {
         [JsonPropertyName("author")]
         public string Author { get; set; } = string.Empty;

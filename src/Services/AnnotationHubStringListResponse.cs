@@ -7,7 +7,7 @@ namespace WOMapper.Services
     /// Reads a string list either from a bare JSON array or from the first object property holding
     /// a non-empty array.
     /// </summary>
-    public sealed class AnnotationHubStringListResponse
+    public sealed partial class AnnotationHubStringListResponse
     {
         public List<string> Values { get; } = new List<string>();
 

@@ -1,0 +1,1 @@
+namespace AutoUpdaterDotNET { public static class AutoUpdater { public static void Start(string url) { } } }
