@@ -89,19 +89,20 @@ namespace WOMapper
 						 {
 							 if (!string.IsNullOrWhiteSpace(_skill) && line.Contains(_skill))
 							 {
-								 // The text after "to " is the new level. Sweet spot example:
+								 // The text after the last "to " is the new level, so a skill name
+								 // holding "to" (Stone cutting) is passed over. Sweet spot example:
 								 // level 50 gives 50 × 0.77 + 23 = 61.5, and level 100 gives 100.
 								 double _skillNum = double.Parse(
-									 line.Substring(line.IndexOf("to") + 3),
+									 line.Substring(line.LastIndexOf("to") + 3),
 									 CultureInfo.InvariantCulture
 									 );
 
 								// 77% sweet spot
 								double _skillSweetSpotTop = (_skillNum * 0.77) + 23.0;
-								// Takes the text between "by " and " to"; the 4 also drops the
+								// Takes the text between "by " and the last " to"; the 4 also drops the
 								// space before "to".
 								double _skillValue = double.Parse(
-									line.Substring(line.IndexOf("by") + 3, line.IndexOf("to") - line.IndexOf("by") - 4),
+									line.Substring(line.IndexOf("by") + 3, line.LastIndexOf("to") - line.IndexOf("by") - 4),
 									CultureInfo.InvariantCulture
 									);
 

@@ -20,13 +20,15 @@ namespace WOMapper
             eventLogReader?.Start();
             foreach (LogReader skillLogReader in skillLogReaders)
             {
+                // Each raise, with its sweet spot, is reported on the console.
+                skillLogReader.OnSkillRaiseEvent += (sender, e) => Console.WriteLine(e.Message);
                 skillLogReader.Start();
             }
 
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            AutoUpdater.Start("https://updates.example/womupdater.xml");
+            AutoUpdater.Start(Properties.Settings.Default.UpdateUrl);
             Application.Run(new frmMap(settings, eventLogReader));
 
             eventLogReader?.Stop();

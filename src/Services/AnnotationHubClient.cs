@@ -18,11 +18,10 @@ namespace WOMapper.Services
         /// One HttpClient shared by every call, so connections are reused across requests.
         /// </summary>
         private static readonly HttpClient HubHttpClient = CreateHubHttpClient();
-        private const string DefaultBaseUrl = "https://annotationhub.example/wom/";
 
         public static IAnnotationHubClient Default { get; } = new AnnotationHubClient();
 
-        public string BaseUrl => DefaultBaseUrl;
+        public string BaseUrl => Properties.Settings.Default.HubBaseUrl;
 
         public Task<AnnotationHubStringListResponse> GetMapsAsync()
         {
@@ -82,7 +81,7 @@ namespace WOMapper.Services
             // 15 seconds.
             var httpClient = new HttpClient
             {
-                BaseAddress = new Uri(DefaultBaseUrl, UriKind.Absolute),
+                BaseAddress = new Uri(Properties.Settings.Default.HubBaseUrl, UriKind.Absolute),
                 Timeout = TimeSpan.FromSeconds(15)
             };
             return httpClient;
