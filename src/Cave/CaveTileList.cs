@@ -33,8 +33,13 @@ namespace WOMapper.Cave
 			if (_caveMap != null)
 			{
 				using (Graphics g = Graphics.FromImage(_caveMap))
+				using (Brush emptyBrush = new SolidBrush(CaveTile.GetColorFromTileType(CaveTileEnum.Empty)))
 				{
-					g.Clear(CaveTile.GetColorFromTileType(CaveTileEnum.Empty));
+					// Copies the transparent Empty colour over every pixel. Mono's libgdiplus skips
+					// a bitmap cleared with Graphics.Clear to a transparent colour in later
+					// DrawImage calls, so painted tiles would never render or save.
+					g.CompositingMode = CompositingMode.SourceCopy;
+					g.FillRectangle(emptyBrush, 0, 0, _mapWidth, _mapHeight);
 				}
 			}
 		}
