@@ -97,7 +97,12 @@ namespace WOMapper
                 if (_addAnnotationAction != null && _addAnnotationAction(deed))
                 {
                     _deeds.Remove(deed);
-                    PopulateGrid();
+                    // Adding shows the new annotation's details in the tool host, which closes
+                    // this list, and a closed list has no grid left to refill.
+                    if (!IsDisposed)
+                    {
+                        PopulateGrid();
+                    }
                 }
 
                 return;
