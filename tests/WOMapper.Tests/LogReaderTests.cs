@@ -27,6 +27,16 @@ namespace WOMapper.Tests
             }
         }
 
+        /// <summary>
+        /// The reader seeks to the end of the log only once its task runs, so lines are appended
+        /// after that has had time to happen.
+        /// </summary>
+        internal static void WaitUntilReading(LogReader reader)
+        {
+            WaitFor(() => reader.IsRunning);
+            Thread.Sleep(500);
+        }
+
         [Fact]
         public void EachTrackedSkillsReaderReportsItsRaisesWithTheSweetSpot()
         {
@@ -39,7 +49,7 @@ namespace WOMapper.Tests
             {
                 reader.OnSkillRaiseEvent += (sender, e) => raises.Enqueue(e);
                 reader.Start();
-                WaitFor(() => reader.IsRunning);
+                WaitUntilReading(reader);
             }
 
             File.AppendAllText(log, "[10:00:00] Mining increased by 0.0123 to 50.0000\n[10:00:01] Stone cutting increased by 0.0500 to 25.1234\n");
@@ -66,7 +76,7 @@ namespace WOMapper.Tests
             var reader = new LogReader(log, null);
             reader.OnDeedEnterEvent += (sender, e) => deeds.Enqueue(e.DeedName);
             reader.Start();
-            WaitFor(() => reader.IsRunning);
+            WaitUntilReading(reader);
 
             File.AppendAllText(log, "[10:00:00] You enter Rivermouth.\n[10:00:01] You see a tree.\n");
             WaitFor(() => deeds.Count == 1);

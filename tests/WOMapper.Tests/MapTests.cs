@@ -355,7 +355,7 @@ namespace WOMapper.Tests
                 form.AddSprite(home);
                 form.AddSprite(new Annotation("Ann", "Deeds", AnnotationEnum.Ruin, new Point(90, 90), "Ruin"));
                 reader.Start();
-                PumpUntil(() => reader.IsRunning);
+                LogReaderTests.WaitUntilReading(reader);
 
                 File.AppendAllText(eventLog, "[10:00:00] You enter Home Town.\n");
                 PumpUntil(() => Get<Annotation>(form, "_clickedSprite") == home);
