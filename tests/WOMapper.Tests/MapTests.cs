@@ -50,6 +50,8 @@ namespace WOMapper.Tests
             using (frmMap form = OpenMap("Start", settings))
             {
                 Assert.Equal("WOMapper - Map: Start - Selected: Rock", form.Text);
+                Assert.False(Get<CheckBox>(form, "chkRuins").Checked);
+                Get<CheckBox>(form, "chkTowers").Checked = false;
                 form.AddSprite(new Annotation("Ann", "Start", AnnotationEnum.Deed, new Point(10, 20), "Home"));
                 Get<CaveTileList>(form, "_caveTiles").SetTile(3, 4, CaveTileEnum.Iron);
                 form.Close();
@@ -57,8 +59,7 @@ namespace WOMapper.Tests
 
             Settings saved = Settings.Load();
             Assert.Equal("Start", saved.CurrentMapName);
-            Assert.False(saved.ShowRuins);
-            Assert.True(saved.ShowDeeds);
+            Assert.Equal((false, false, true), (saved.ShowRuins, saved.ShowTowers, saved.ShowDeeds));
             Assert.Equal(2f, saved.ZoomLevel);
             var annotations = new AnnotationList();
             annotations.LoadFromFile(MapManager.GetAnnotationsFilePath("Start"), "Start");
