@@ -21,7 +21,7 @@ namespace AutoUpdaterDotNET
             // The question is posted back to the UI thread, where it shows once Application.Run
             // pumps messages.
             SynchronizationContext uiContext = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
-            Version installedVersion = (Assembly.GetEntryAssembly() ?? Assembly.GetCallingAssembly()).GetName().Version;
+            Version installedVersion = Assembly.GetEntryAssembly().GetName().Version;
 
             Task.Run(async () =>
             {
