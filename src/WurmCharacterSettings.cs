@@ -49,9 +49,10 @@ namespace WOMapper
                 return string.Empty;
             }
 
-            // Matches files whose names start with the prefix and picks the newest by last write
-            // time. The result is empty when none match.
-            return Directory.GetFiles(LogsPath, prefix + "*")
+            // Matches files whose names start with the prefix in any case and picks the newest by
+            // last write time. The result is empty when none match.
+            return Directory.GetFiles(LogsPath)
+                .Where(file => Path.GetFileName(file).StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
                 .OrderByDescending(File.GetLastWriteTimeUtc)
                 .FirstOrDefault() ?? string.Empty;
         }

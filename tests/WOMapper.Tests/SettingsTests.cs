@@ -31,14 +31,14 @@ namespace WOMapper.Tests
             Directory.CreateDirectory(Path.Combine(bob, "logs"));
             Directory.CreateDirectory(Path.Combine(bob, "dumps"));
             var old = DateTime.UtcNow.AddDays(-1);
-            foreach (string name in new[] { "logs/_event.2026-11.txt", "logs/_skills.2026-11.txt", "dumps/skills.1.txt" })
+            foreach (string name in new[] { "logs/_Event.2026-11.txt", "logs/_skills.2026-11.txt", "dumps/skills.1.txt" })
             {
                 File.WriteAllText(Path.Combine(bob, name), "Mining: 1 1 0");
                 File.SetLastWriteTimeUtc(Path.Combine(bob, name), old);
             }
 
-            File.WriteAllText(Path.Combine(bob, "logs", "_event.2026-12.txt"), "");
-            File.WriteAllText(Path.Combine(bob, "logs", "_skills.2026-12.txt"), "");
+            File.WriteAllText(Path.Combine(bob, "logs", "_Event.2026-12.txt"), "");
+            File.WriteAllText(Path.Combine(bob, "logs", "_Skills.2026-12.txt"), "");
             File.WriteAllText(Path.Combine(bob, "dumps", "skills.2.txt"), "Skills:\nMining: 10.5 20.25 1\nStone cutting: 5 6 0\nmining: 1 1 1\nbroken line\n");
             return wurm;
         }
@@ -94,8 +94,8 @@ namespace WOMapper.Tests
             var character = new WurmCharacterSettings { WurmPath = wurm, DefaultCharacter = "Bob" };
             string bob = Path.Combine(wurm, "players", "Bob");
             Assert.Equal(Path.Combine(bob, "logs"), character.LogsPath);
-            Assert.Equal(Path.Combine(bob, "logs", "_event.2026-12.txt"), character.EventLogPath);
-            Assert.Equal(Path.Combine(bob, "logs", "_skills.2026-12.txt"), character.SkillsLogPath);
+            Assert.Equal(Path.Combine(bob, "logs", "_Event.2026-12.txt"), character.EventLogPath);
+            Assert.Equal(Path.Combine(bob, "logs", "_Skills.2026-12.txt"), character.SkillsLogPath);
             Assert.Equal(Path.Combine(bob, "dumps", "skills.2.txt"), character.SkillDumpPath);
 
             character.DefaultCharacter = "";
