@@ -186,9 +186,8 @@ namespace WOMapper {
                 // edits the live annotation in _annotations.
                 row.Tag = annotation;
 
-                if (selectedIds.Contains(annotation.id)) {
-                    row.Selected = true;
-                }
+                // Set either way: the grid selects its first row by itself when rows are added.
+                row.Selected = selectedIds.Contains(annotation.id);
             }
 
             btnDeleteAuthor.Enabled = selectedItem != null && !selectedItem.IsAll;
@@ -739,15 +738,16 @@ namespace WOMapper {
         }
 
         private void dgvAnnotations_MouseClick(object sender, MouseEventArgs e) {
-            // Only Ctrl+left click copies the tag; plain clicks just change the selection.
+            // Only Ctrl+left click copies the tag; plain clicks just change the selection, and the
+            // tag buttons follow it either way.
             if (e.Button == MouseButtons.Left && (ModifierKeys & Keys.Control) == Keys.Control) {
                 Annotation selectedAnnotation = GetSelectedAnnotations().FirstOrDefault();
                 if (selectedAnnotation != null) {
                     txtAnnotationTag.Text = selectedAnnotation.Tag ?? string.Empty;
                 }
-
-                UpdateTagControlsState();
             }
+
+            UpdateTagControlsState();
         }
 
         protected override void Dispose(bool disposing) {

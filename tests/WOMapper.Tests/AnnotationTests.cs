@@ -105,7 +105,7 @@ namespace WOMapper.Tests
         }
 
         [Fact]
-        public void AnnotationManagerShowsAnAuthorsAnnotationsAndTagsTheShownOnes()
+        public void AnnotationManagerShowsAnAuthorsAnnotationsAndTagsTheShownOrTheSelectedOnes()
         {
             var annotations = new AnnotationList
             {
@@ -132,6 +132,18 @@ namespace WOMapper.Tests
                 tag.Text = " camp ";
                 Call(manager, "btnApplyTagToShown_Click", null, EventArgs.Empty);
                 Assert.Equal(new[] { "camp", "camp", "" }, annotations.Select(a => a.Tag));
+
+                // The grid is rebuilt after each apply and must not add its first row.
+                grid.ClearSelection();
+                grid.Rows[1].Selected = true;
+                Call(manager, "dgvAnnotations_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                foreach (string each in new[] { "one", "two" })
+                {
+                    tag.Text = each;
+                    Get<Button>(manager, "btnApplyTagToSelected").PerformClick();
+                }
+
+                Assert.Equal(new[] { "camp", "two", "" }, annotations.Select(a => a.Tag));
 
                 tag.Text = string.Empty;
                 grid.ClearSelection();
