@@ -78,7 +78,9 @@ namespace WOMapper
             // The form handles its own event so raising SpriteClicked updates the sprite panel.
             SpriteClicked += OnSpriteClicked;
 
-            pictureBox1.MouseWheel += pictureBox1_MouseWheel;
+            // The form's wheel: Mono gives it to the form, and Windows passes on to it a wheel
+            // that the picture box leaves unhandled. The picture box fills the form from 0,0.
+            MouseWheel += pictureBox1_MouseWheel;
 
             pictureBox1.Focus();
 
@@ -1573,8 +1575,8 @@ namespace WOMapper
         }
 
         /// <summary>
-        /// No branch returns true. Every key also goes to base, so menu shortcuts and the focused
-        /// control still receive it.
+        /// Only Ctrl+M returns true, or its menu shortcut would open a second map manager. Every
+        /// other key also goes to base, so menu shortcuts and the focused control still receive it.
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
@@ -1606,6 +1608,7 @@ namespace WOMapper
             else if (keyData == (Keys.M | Keys.Control))
             {
                 PromptMapSelection();
+                return true;
             }
             else if (keyData == Keys.F12)
             {
@@ -1673,7 +1676,7 @@ namespace WOMapper
         /// </summary>
         private void mnuShowToolHost_Click(object? sender, EventArgs e)
         {
-            mnuShowToolHost.Checked = !mnuShowToolHost.Checked;
+            _toolHostManager.ShowHideHost(!mnuShowToolHost.Checked);
             RefreshSpritePanel();
         }
     }

@@ -241,6 +241,53 @@ namespace WOMapper.Tests
         }
 
         [Fact]
+        public void TheFormsWheelZoomsOnceAtTheCursorAndShowToolHostShowsAndHidesTheHost()
+        {
+            using (frmMap form = OpenMap("Wheel", new Settings()))
+            {
+                var viewport = Get<MapViewport>(form, "_viewport");
+                float zoom = viewport.Zoom;
+                Point mapPoint = viewport.ScreenToMap(new Point(100, 80), Size.Empty);
+                Call(form, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 100, 80, 120));
+                Assert.Equal(zoom * 1.2f, viewport.Zoom, 3);
+                Assert.Equal(mapPoint, viewport.ScreenToMap(new Point(100, 80), Size.Empty));
+
+                Panel host = Get<Panel>(form, "panelToolHost");
+                var showToolHost = Get<ToolStripMenuItem>(form, "mnuShowToolHost");
+                Call(form, "btnCloseToolHost_Click", null, EventArgs.Empty);
+                Assert.False(host.Visible);
+                Call(form, "mnuShowToolHost_Click", null, EventArgs.Empty);
+                Assert.True(host.Visible && showToolHost.Checked);
+                Call(form, "mnuShowToolHost_Click", null, EventArgs.Empty);
+                Assert.False(host.Visible || showToolHost.Checked);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void CtrlMOpensTheMapManagerOnce()
+        {
+            var managers = new System.Collections.Generic.HashSet<Form>();
+            using (frmMap form = OpenMap("Keys", new Settings()))
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (frmMapManager manager in Application.OpenForms.OfType<frmMapManager>().ToList())
+                    {
+                        managers.Add(manager);
+                        manager.Close();
+                    }
+                };
+                timer.Start();
+                Key(form, Keys.Control | Keys.M);
+                form.Close();
+            }
+
+            Assert.Single(managers);
+        }
+
+        [Fact]
         public void ToolHostReplacesTheHostedToolKeepsPersistentFormsAndHidesWhenEmpty()
         {
             using (var host = new Panel())
