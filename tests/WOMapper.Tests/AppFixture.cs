@@ -26,7 +26,7 @@ namespace WOMapper.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataHome);
             Properties.Settings.Default["HubBaseUrl"] = HubUrl;
 
-            string root = AppDomain.CurrentDomain.BaseDirectory;
+            string root = Path.GetDirectoryName(typeof(AppFixture).Assembly.Location);
             while (!Directory.Exists(Path.Combine(root, "stubs")))
             {
                 root = Path.GetDirectoryName(root);
