@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using WOMapper.LogEvents;
@@ -40,6 +41,9 @@ namespace WOMapper
 		private readonly string _skill;
 
 		private const string DeedEvent = "You enter";
+		// A whole raise line ends "by N to N"; any other line naming the skill, or one still being
+		// written, is passed over rather than parsed.
+		private static readonly Regex RaiseLine = new Regex(@"by \d+(\.\d+)? to \d+(\.\d+)?\s*$");
 
 		public LogReader(string path, string skill)
 		{
@@ -71,8 +75,8 @@ namespace WOMapper
 			parseTask = Task.Run(() =>
 			 {
 				 // ReadWrite sharing lets the game keep appending while the file is open here.
-				 FileStream? fs = new FileStream(_path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-				 StreamReader? reader = new StreamReader(fs);
+				 using FileStream? fs = new FileStream(_path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+				 using StreamReader? reader = new StreamReader(fs);
 
 				 // Seek to end of file
 				 fs.Seek(0, SeekOrigin.End);
@@ -87,7 +91,7 @@ namespace WOMapper
 
 						 while ((line = reader.ReadLine()) != null)
 						 {
-							 if (!string.IsNullOrWhiteSpace(_skill) && line.Contains(_skill))
+							 if (!string.IsNullOrWhiteSpace(_skill) && line.Contains(_skill) && RaiseLine.IsMatch(line))
 							 {
 								 // The text after the last "to " is the new level, so a skill name
 								 // holding "to" (Stone cutting) is passed over. Sweet spot example:

@@ -52,7 +52,7 @@ namespace WOMapper.Tests
                 WaitUntilReading(reader);
             }
 
-            File.AppendAllText(log, "[10:00:00] Mining increased by 0.0123 to 50.0000\n[10:00:01] Stone cutting increased by 0.0500 to 25.1234\n");
+            File.AppendAllText(log, "[09:59:59] You need a pick to practise Mining.\n[10:00:00] Mining increased by 0.0123 to 50.0000\n[10:00:01] Stone cutting increased by 0.0500 to 25.1234\n");
             WaitFor(() => raises.Count == 2);
             Assert.True(mining.IsRunning && stoneCutting.IsRunning);
             mining.Stop();
