@@ -171,8 +171,8 @@ namespace WOMapper
         }
 
         /// <summary>
-        /// Every path lookup creates the folder and runs the copy from beside the executable, so
-        /// each call touches the disk.
+        /// Every path lookup creates the folder, so each call touches the disk. The maps beside the
+        /// executable are copied in only when the folder is first made.
         /// </summary>
         private static string GetMapsFolderPath()
         {
@@ -186,13 +186,16 @@ namespace WOMapper
 
         private static void EnsureMapsFolderMigrated(string mapsFolder)
         {
+            // Only a folder made here is filled from beside the executable, so a map the user
+            // deletes later does not come back.
+            bool firstMade = !Directory.Exists(mapsFolder);
             // This is outside the try, so a failure to create the folder reaches the caller.
             Directory.CreateDirectory(mapsFolder);
 
             // Files in a Maps folder beside the executable are copied in. That source folder is
             // left as it is.
             string legacyMapsFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MAPS_FOLDER);
-            if (!Directory.Exists(legacyMapsFolder))
+            if (!firstMade || !Directory.Exists(legacyMapsFolder))
             {
                 return;
             }

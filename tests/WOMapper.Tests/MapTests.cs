@@ -103,25 +103,23 @@ namespace WOMapper.Tests
         }
 
         [Fact]
-        public void MapsBesideTheProgramAreCopiedInButNeverOverwriteTheUsersMaps()
+        public void MapsBesideTheProgramAreCopiedIntoANewMapsFolderOnceSoADeletedMapStaysDeleted()
         {
             string legacyFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Maps");
             Directory.CreateDirectory(legacyFolder);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(_app.DataHome, "fresh"));
             try
             {
                 File.WriteAllText(Path.Combine(legacyFolder, "Legacy.png"), "legacy");
-                File.WriteAllText(Path.Combine(legacyFolder, "Kept.png"), "legacy");
-                Directory.CreateDirectory(_app.MapsFolder);
-                File.WriteAllText(Path.Combine(_app.MapsFolder, "Kept.png"), "user");
 
                 Assert.Contains("Legacy", MapManager.GetAvailableMaps());
-                Assert.Equal("user", File.ReadAllText(MapManager.GetMapFilePath("Kept")));
+                MapManager.DeleteMap("Legacy");
+                Assert.DoesNotContain("Legacy", MapManager.GetAvailableMaps());
             }
             finally
             {
                 Directory.Delete(legacyFolder, true);
-                File.Delete(MapManager.GetMapFilePath("Legacy"));
-                File.Delete(MapManager.GetMapFilePath("Kept"));
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", _app.DataHome);
             }
         }
 
