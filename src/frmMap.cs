@@ -278,8 +278,9 @@ namespace WOMapper
             if (e.Button == MouseButtons.Left)
             {
                 // Takes focus out of the sprite and search fields so later key presses are not
-                // typed into them.
+                // typed into them. Mono ignores a null ActiveControl, so the picture box takes it.
                 ActiveControl = null;
+                pictureBox1.Focus();
 
                 // If we were dragging a sprite, update it and exit.
                 if (_draggedSprite != null)
@@ -528,6 +529,12 @@ namespace WOMapper
                     ShowSpriteToolForm();
                 }
 
+                // The text handlers are unhooked too, as the checkbox handlers below, so selecting
+                // a marker does not stamp it as updated.
+                txtSpriteLabel.TextChanged -= txtSpriteLabel_TextChanged;
+                txtSpriteComments.TextChanged -= txtSpriteComments_TextChanged;
+                txtSpriteX.TextChanged -= txtSpriteX_TextChanged;
+                txtSpriteY.TextChanged -= txtSpriteY_TextChanged;
                 lblSpriteCoord.Text = $"{_clickedSprite.Updated:dd.MM.yyyy HH:mm} by {_clickedSprite.Author}";
                 txtSpriteLabel.Text = _clickedSprite.Label;
                 txtSpriteComments.Text = _clickedSprite.Comments;
@@ -543,6 +550,10 @@ namespace WOMapper
                 chkShowInCave.Checked = _clickedSprite.ShowInCave;
                 chkShowOnSurface.CheckedChanged += ChkShowOnSurface_CheckedChanged;
                 chkShowInCave.CheckedChanged += ChkShowInCave_CheckedChanged;
+                txtSpriteLabel.TextChanged += txtSpriteLabel_TextChanged;
+                txtSpriteComments.TextChanged += txtSpriteComments_TextChanged;
+                txtSpriteX.TextChanged += txtSpriteX_TextChanged;
+                txtSpriteY.TextChanged += txtSpriteY_TextChanged;
                 panelSprite.Visible = true;
             }
             else
@@ -903,6 +914,7 @@ namespace WOMapper
 
                 e.Handled = true;
                 ActiveControl = null;
+                pictureBox1.Focus();
             }
         }
 
@@ -1502,6 +1514,7 @@ namespace WOMapper
         private void ToggleCaveMode()
         {
             ActiveControl = null;
+            pictureBox1.Focus();
             _caveMode = !_caveMode;
             pictureBox1.Invalidate();
         }
@@ -1580,6 +1593,12 @@ namespace WOMapper
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
+            // A focused text box keeps its typing keys; only Ctrl+M and F12 still act from there.
+            if (Control.FromHandle(msg.HWnd) is TextBoxBase && keyData != (Keys.M | Keys.Control) && keyData != Keys.F12)
+            {
+                return base.ProcessCmdKey(ref msg, keyData);
+            }
+
             // Arrow and WASD keys move the cursor in both modes; only cave mode recenters the view
             // on it.
             if (keyData == Keys.Up || keyData == Keys.W)

@@ -38,9 +38,9 @@ namespace WOMapper.Tests
             Call(form, "pictureBox1_MouseUp", null, new MouseEventArgs(button, 1, x, y, 0));
         }
 
-        private static void Key(frmMap form, Keys key)
+        private static void Key(frmMap form, Keys key, Control focused = null)
         {
-            Call(form, "ProcessCmdKey", Message.Create(form.Handle, 0x0100, (IntPtr)(int)key, IntPtr.Zero), key);
+            Call(form, "ProcessCmdKey", Message.Create((focused ?? form).Handle, 0x0100, (IntPtr)(int)key, IntPtr.Zero), key);
         }
 
         [Fact]
@@ -193,12 +193,16 @@ namespace WOMapper.Tests
                 Assert.Equal(new Point(100, 100), added.Position);
                 Assert.Equal("100, 100", added.Label);
                 Assert.Equal("Ann", added.Author);
+                form.AddSprite(new Annotation("Ann", "Marks", AnnotationEnum.Ruin, new Point(200, 250), "Other"));
+                added.Updated = new DateTime(2020, 1, 1);
 
                 Click(form, 300, 200);
                 Assert.False(Get<Panel>(form, "panelSprite").Visible);
+                Assert.False(Get<TextBox>(form, "txtSpriteLabel").Focused);
                 Click(form, 105, 95);
                 Assert.Same(added, Get<Annotation>(form, "_clickedSprite"));
                 Assert.True(Get<Panel>(form, "panelSprite").Visible);
+                Assert.Equal(new DateTime(2020, 1, 1), added.Updated);
                 Get<TextBox>(form, "txtSpriteLabel").Text = "Home";
                 Get<TextBox>(form, "txtSpriteX").Text = "120";
                 Assert.Equal("Home", added.Label);
@@ -210,7 +214,7 @@ namespace WOMapper.Tests
                 Assert.Equal(new Point(150, 130), added.Position);
 
                 Call(form, "btnSpriteDelete_Click", null, EventArgs.Empty);
-                Assert.Empty(sprites);
+                Assert.DoesNotContain(added, sprites);
                 form.Close();
             }
         }
@@ -372,6 +376,8 @@ namespace WOMapper.Tests
                 Key(form, Keys.Space);
                 var tiles = Get<CaveTileList>(form, "_caveTiles");
                 Assert.Equal(CaveTileEnum.Rock, tiles.GetTile(1, 1));
+                Key(form, Keys.D, Get<TextBox>(form, "txtSearch"));
+                Assert.Equal(new Point(1, 1), Get<Point>(form, "_lastClickedMapCoord"));
 
                 Key(form, Keys.T);
                 var selector = Assert.IsType<frmCaveTileSelector>(Get<ToolHostStateManager>(form, "_toolHostManager").HostedToolForm);
