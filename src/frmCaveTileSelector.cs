@@ -15,6 +15,7 @@ namespace WOMapper
         private CaveTileEnum _selectedTileType = CaveTileEnum.Rock;
         private Button[,] _tileButtons;
         private Button _btnClose;
+        private Button _btnDelete;
         private Action<CaveTileEnum> _onTileSelected;
         private Action<Keys> _onNavigationKeyPressed;
 
@@ -139,6 +140,7 @@ namespace WOMapper
                 SelectTile(CaveTileEnum.Empty, btnDelete);
             };
             this.Controls.Add(btnDelete);
+            _btnDelete = btnDelete;
 
             // Add Close button
             _btnClose = new Button();
@@ -187,6 +189,10 @@ namespace WOMapper
                     }
                 }
             }
+
+            // Delete sits outside the grid, so its own border is reset here.
+            _btnDelete.FlatAppearance.BorderSize = 1;
+            _btnDelete.FlatAppearance.BorderColor = System.Drawing.Color.Empty;
 
             // Highlight selected button - White border for Empty, Lime for tiles
             selectedButton.FlatAppearance.BorderSize = 3;

@@ -149,7 +149,7 @@ namespace WOMapper
                 return;
             }
 
-            var pinIcon = Properties.Resources.pin;
+            using var pinIcon = Properties.Resources.pin;
             if (pinIcon == null)
             {
                 return;
@@ -450,6 +450,7 @@ namespace WOMapper
                     MessageBox.Show($"Failed to load map '{mapName}'.");
                     return;
                 }
+                pictureBox1.Image?.Dispose();
                 pictureBox1.Image = bmp;
                 _currentMapName = mapName;
                 // Persist last selected map.
@@ -582,12 +583,13 @@ namespace WOMapper
 
 
         /// <summary>
-        /// Right-click screen point minus the pan offset, as "x, y". With offset (40,30) and a
-        /// click at (240,130), this gives "200, 100".
+        /// Right-click screen point as a map point, "x, y", where the new marker is placed. With
+        /// offset (40,30), zoom 2 and a click at (240,130), this gives "100, 50".
         /// </summary>
         private string ExampleText()
         {
-            return (_lastContextMenuClick.X - _viewport.Offset.X).ToString() + ", " + (_lastContextMenuClick.Y - _viewport.Offset.Y).ToString();
+            Point mapPoint = _viewport.ScreenToMap(_lastContextMenuClick, pictureBox1.Image?.Size ?? Size.Empty);
+            return mapPoint.X.ToString() + ", " + mapPoint.Y.ToString();
         }
 
         /// <summary>
@@ -785,6 +787,9 @@ namespace WOMapper
 
                 if (_caveMode)
                 {
+                    // Render and the cursor box reset the transform; it is restored below for the
+                    // nearby box, which is drawn in map coordinates.
+                    var mapTransform = e.Graphics.Save();
                     _caveTiles?.Render(pictureBox1, e, _viewport.Offset, _viewport.Zoom);
                     string tileLabel = _selectedCaveTileType == CaveTileEnum.Empty ? "DELETE MODE" : $"{_selectedCaveTileType}";
                     toolStripStatusLabel1.Text = $"Cave Mode: {tileLabel} | Arrows/WASD=Move, Space=Paint, T=Tile, F5=Mode, F6=Transparency";
@@ -809,6 +814,7 @@ namespace WOMapper
                         }
                     }
 
+                    e.Graphics.Restore(mapTransform);
                 }
 
                 // Draw markers (sprites).

@@ -419,8 +419,8 @@ namespace WOMapper
             _settings.GetPlayers();
 
             // The selected character is dropped if it is not found under the new path, compared
-            // case-insensitively.
-            if (!_settings.Players.Contains(_settings.DefaultCharacter, StringComparer.OrdinalIgnoreCase))
+            // case-insensitively. A path with no characters, as one typed partway, keeps it.
+            if (_settings.Players.Length > 0 && !_settings.Players.Contains(_settings.DefaultCharacter, StringComparer.OrdinalIgnoreCase))
             {
                 _settings.DefaultCharacter = string.Empty;
             }
