@@ -583,12 +583,11 @@ namespace WOMapper
 
 
         /// <summary>
-        /// Right-click screen point as a map point, "x, y", where the new marker is placed. With
-        /// offset (40,30), zoom 2 and a click at (240,130), this gives "100, 50".
+        /// The new marker's map point as "x, y". With offset (40,30), zoom 2 and a right-click at
+        /// (240,130), the point and so the text are "100, 50".
         /// </summary>
-        private string ExampleText()
+        private string ExampleText(Point mapPoint)
         {
-            Point mapPoint = _viewport.ScreenToMap(_lastContextMenuClick, pictureBox1.Image?.Size ?? Size.Empty);
             return mapPoint.X.ToString() + ", " + mapPoint.Y.ToString();
         }
 
@@ -600,7 +599,7 @@ namespace WOMapper
             var mapPoint = pictureBox1.Image == null
                 ? Point.Empty
                 : _viewport.ScreenToMap(_lastContextMenuClick, pictureBox1.Image.Size);
-            AddSprite(new Annotation(_settings.Author, _currentMapName, type, mapPoint, ExampleText()));
+            AddSprite(new Annotation(_settings.Author, _currentMapName, type, mapPoint, ExampleText(mapPoint)));
         }
         private void miAdd_Click(object sender, EventArgs e)
         {
