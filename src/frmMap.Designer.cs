@@ -66,7 +66,7 @@ namespace WOMapper
         private System.Windows.Forms.ComboBox cmbType;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
         private System.Windows.Forms.ToolStripMenuItem miSettings;
-        private System.Windows.Forms.ToolStripSplitButton mnuSocialMapper;
+        private System.Windows.Forms.ToolStripSplitButton mnuUnmatchedDeeds;
         private System.Windows.Forms.CheckBox chkShowInCave;
         private System.Windows.Forms.CheckBox chkShowOnSurface;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
@@ -147,7 +147,7 @@ namespace WOMapper
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
             this.stripStatusMain = new System.Windows.Forms.StatusStrip();
             this.toolStripStatusLabel1 = new System.Windows.Forms.ToolStripStatusLabel();
-            this.mnuSocialMapper = new System.Windows.Forms.ToolStripSplitButton();
+            this.mnuUnmatchedDeeds = new System.Windows.Forms.ToolStripSplitButton();
             this.panelSprite = new System.Windows.Forms.Panel();
 
             // Sprite panel controls
@@ -410,7 +410,7 @@ namespace WOMapper
 
             // stripStatusMain
             this.stripStatusMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-                this.toolStripStatusLabel1, this.mnuSocialMapper});
+                this.toolStripStatusLabel1, this.mnuUnmatchedDeeds});
             this.stripStatusMain.Location = new System.Drawing.Point(0, 630);
             this.stripStatusMain.Name = "stripStatusMain";
             this.stripStatusMain.Size = new System.Drawing.Size(1125, 22);
@@ -420,12 +420,12 @@ namespace WOMapper
             this.toolStripStatusLabel1.Name = "toolStripStatusLabel1";
             this.toolStripStatusLabel1.Size = new System.Drawing.Size(118, 17);
             this.toolStripStatusLabel1.Text = "toolStripStatusLabel1";
-            this.mnuSocialMapper.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.mnuSocialMapper.Enabled = false;
-            this.mnuSocialMapper.Name = "mnuSocialMapper";
-            this.mnuSocialMapper.Size = new System.Drawing.Size(136, 20);
-            this.mnuSocialMapper.Text = "Unmatched deeds (0)";
-            this.mnuSocialMapper.ButtonClick += this.mnuSocialMapper_ButtonClick;
+            this.mnuUnmatchedDeeds.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.mnuUnmatchedDeeds.Enabled = false;
+            this.mnuUnmatchedDeeds.Name = "mnuUnmatchedDeeds";
+            this.mnuUnmatchedDeeds.Size = new System.Drawing.Size(136, 20);
+            this.mnuUnmatchedDeeds.Text = "Unmatched deeds (0)";
+            this.mnuUnmatchedDeeds.ButtonClick += this.mnuUnmatchedDeeds_ButtonClick;
 
             // panelSprite
             this.panelSprite.BackColor = System.Drawing.SystemColors.Control;

@@ -52,11 +52,11 @@ namespace WOMapper
 
         public event EventHandler<Annotation>? SpriteClicked; // Define SpriteClicked event
 
-        public frmMap(Settings settings, LogReader lr)
+        public frmMap(Settings settings, LogReader logReader)
         {
             InitializeComponent();
             _settings = settings;
-            _logReader = lr;
+            _logReader = logReader;
             _toolHostManager = new ToolHostStateManager(
                 panelToolHost,
                 panelToolHostContent,
@@ -495,8 +495,8 @@ namespace WOMapper
             for (var i = _sprites.Count - 1; i >= 0; i--)
             {
                 var sprite = _sprites[i];
-                bool caveOrPanel = _caveMode ? sprite.ShowInCave : sprite.ShowOnSurface;
-                if (sprite.Image != null && IsTypeChecked(sprite.Type) && caveOrPanel)
+                bool visible = _caveMode ? sprite.ShowInCave : sprite.ShowOnSurface;
+                if (sprite.Image != null && IsTypeChecked(sprite.Type) && visible)
                 {
                     var spriteRect = new Rectangle(
                         (int)Math.Round(_viewport.Offset.X + (sprite.Position.X * _viewport.Zoom) - (sprite.Image.Width / 2f)),
@@ -801,7 +801,7 @@ namespace WOMapper
                         float drawY = _viewport.Offset.Y + tileRect.Y * _viewport.Zoom;
                         float drawWidth = tileRect.Width * _viewport.Zoom;
                         float drawHeight = tileRect.Height * _viewport.Zoom;
-                        using (Pen blackPen = new Pen(Color.Yellow, Math.Max(1, 1f / _viewport.Zoom)))
+                        using (Pen cursorPen = new Pen(Color.Yellow, Math.Max(1, 1f / _viewport.Zoom)))
                         {
                             // drawX and drawY are already screen coordinates, so the map transform
                             // is removed before drawing the box.
@@ -809,7 +809,7 @@ namespace WOMapper
                             // Shifting by half a zoomed pixel centres the box on the coordinate.
                             // At zoom 4, offset 0 and coordinate (10,20), the box is (38,78,4,4),
                             // centred on (40,80).
-                            e.Graphics.DrawRectangle(blackPen, drawX - (0.5f*_viewport.Zoom), drawY - (0.5f * _viewport.Zoom), drawWidth, drawHeight);
+                            e.Graphics.DrawRectangle(cursorPen, drawX - (0.5f*_viewport.Zoom), drawY - (0.5f * _viewport.Zoom), drawWidth, drawHeight);
                         }
                     }
 
@@ -1005,8 +1005,8 @@ namespace WOMapper
         /// </summary>
         private void UpdateUnmatchedDeedsButtonState()
         {
-            mnuSocialMapper.Enabled = _unmatchedEncounteredDeeds.Count > 0;
-            mnuSocialMapper.Text = $"Unmatched deeds ({_unmatchedEncounteredDeeds.Count})";
+            mnuUnmatchedDeeds.Enabled = _unmatchedEncounteredDeeds.Count > 0;
+            mnuUnmatchedDeeds.Text = $"Unmatched deeds ({_unmatchedEncounteredDeeds.Count})";
         }
 
         /// <summary>
@@ -1664,7 +1664,7 @@ namespace WOMapper
             _toolHostManager.ShowHideHost(mnuMainStrip.Visible);
         }
 
-        private void mnuSocialMapper_ButtonClick(object? sender, EventArgs e)
+        private void mnuUnmatchedDeeds_ButtonClick(object? sender, EventArgs e)
         {
             OpenUnmatchedDeedsForm();
         }

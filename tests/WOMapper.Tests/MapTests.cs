@@ -426,7 +426,7 @@ namespace WOMapper.Tests
                 Assert.Equal("Nowhere", nowhere.DeedName);
                 Assert.Equal(firstPin, nowhere.PinLocation);
                 Assert.Equal("Deeds", nowhere.MapName);
-                Assert.Equal("Unmatched deeds (2)", Get<ToolStripSplitButton>(form, "mnuSocialMapper").Text);
+                Assert.Equal("Unmatched deeds (2)", Get<ToolStripSplitButton>(form, "mnuUnmatchedDeeds").Text);
 
                 Call(form, "OpenUnmatchedDeedsForm");
                 var deedsForm = Assert.IsType<frmUnmatchedDeeds>(Get<ToolHostStateManager>(form, "_toolHostManager").HostedToolForm);
@@ -444,7 +444,7 @@ namespace WOMapper.Tests
                 PumpUntil(() => deedsForm.IsDisposed);
                 Assert.IsType<frmMapSpriteTool>(Get<ToolHostStateManager>(form, "_toolHostManager").HostedToolForm);
                 Assert.Equal(secondPin, settings.PinnedLocation);
-                Assert.Equal("Unmatched deeds (0)", Get<ToolStripSplitButton>(form, "mnuSocialMapper").Text);
+                Assert.Equal("Unmatched deeds (0)", Get<ToolStripSplitButton>(form, "mnuUnmatchedDeeds").Text);
                 form.Close();
             }
         }
