@@ -96,16 +96,16 @@ namespace WOMapper
 								 // The text after the last "to " is the new level, so a skill name
 								 // holding "to" (Stone cutting) is passed over. Sweet spot example:
 								 // level 50 gives 50 × 0.77 + 23 = 61.5, and level 100 gives 100.
-								 double _skillNum = double.Parse(
+								 double _skillLevel = double.Parse(
 									 line.Substring(line.LastIndexOf("to") + 3),
 									 CultureInfo.InvariantCulture
 									 );
 
 								// 77% sweet spot
-								double _skillSweetSpotTop = (_skillNum * 0.77) + 23.0;
+								double _skillSweetSpotTop = (_skillLevel * 0.77) + 23.0;
 								// Takes the text between "by " and the last " to"; the 4 also drops the
 								// space before "to".
-								double _skillValue = double.Parse(
+								double _skillIncrement = double.Parse(
 									line.Substring(line.IndexOf("by") + 3, line.LastIndexOf("to") - line.IndexOf("by") - 4),
 									CultureInfo.InvariantCulture
 									);
@@ -114,8 +114,8 @@ namespace WOMapper
 								 {
 									 RawLine = line,
 									 Message = $"{line} Sweetspot: {_skillSweetSpotTop:F4}",
-									 SkillValue = _skillNum,
-									 SkillIncrement = _skillValue,
+									 SkillValue = _skillLevel,
+									 SkillIncrement = _skillIncrement,
 								 };
 
 								 SkillRaiseOccurred(skillargs);
