@@ -53,7 +53,7 @@ namespace WOMapper
 
         public static string GetCaveFilePath(string mapName)
         {
-            return Path.Combine(GetMapsFolderPath(), mapName + "_cave.png");
+            return Path.Combine(GetMapsFolderPath(), mapName + CAVE_SUFFIX + PNG_EXTENSION);
         }
 
         public static string GetAnnotationsFilePath(string mapName)
