@@ -586,7 +586,7 @@ namespace WOMapper
         /// The new marker's map point as "x, y". With offset (40,30), zoom 2 and a right-click at
         /// (240,130), the point and so the text are "100, 50".
         /// </summary>
-        private string ExampleText(Point mapPoint)
+        private string CoordinateLabel(Point mapPoint)
         {
             return mapPoint.X.ToString() + ", " + mapPoint.Y.ToString();
         }
@@ -599,7 +599,7 @@ namespace WOMapper
             var mapPoint = pictureBox1.Image == null
                 ? Point.Empty
                 : _viewport.ScreenToMap(_lastContextMenuClick, pictureBox1.Image.Size);
-            AddSprite(new Annotation(_settings.Author, _currentMapName, type, mapPoint, ExampleText(mapPoint)));
+            AddSprite(new Annotation(_settings.Author, _currentMapName, type, mapPoint, CoordinateLabel(mapPoint)));
         }
         private void miAdd_Click(object sender, EventArgs e)
         {
