@@ -246,9 +246,8 @@ namespace WOMapper
         }
 
         /// <summary>
-        /// Returns empty when nothing is stored or when decryption throws. The key depends on
-        /// Environment.UserName, so a value stored under another user name does not decrypt to the
-        /// original.
+        /// Returns empty when nothing is stored or when decryption throws. The value is protected
+        /// for the current user, so one stored by another user does not decrypt to the original.
         /// </summary>
         public string GetPassword()
         {
@@ -271,34 +270,28 @@ namespace WOMapper
         {
             byte[] plainBytes = Encoding.UTF8.GetBytes(password);
 
-            using (Aes aes = Aes.Create())
-            {
-                // The key and IV come from one derivation, in order: the first 32 bytes are the
-                // key, the next 16 the IV. UnprotectPassword must repeat the same input, salt,
-                // iteration count and order.
-                using (Rfc2898DeriveBytes keyDerivation = new Rfc2898DeriveBytes(Environment.UserName + "|WOMapper", Encoding.UTF8.GetBytes("WOMapperPasswordSalt"), 10000))
-                {
-                    aes.Key = keyDerivation.GetBytes(32);
-                    aes.IV = keyDerivation.GetBytes(16);
-                }
-
-                using (MemoryStream memoryStream = new MemoryStream())
-                using (CryptoStream cryptoStream = new CryptoStream(memoryStream, aes.CreateEncryptor(), CryptoStreamMode.Write))
-                {
-                    cryptoStream.Write(plainBytes, 0, plainBytes.Length);
-                    cryptoStream.FlushFinalBlock();
-                    return Convert.ToBase64String(memoryStream.ToArray());
-                }
-            }
+            // Protected for the current user by the system's data protection (DPAPI; under Mono a
+            // key kept in the user's own profile), so the settings file alone does not reveal it.
+            return Convert.ToBase64String(ProtectedData.Protect(plainBytes, null, DataProtectionScope.CurrentUser));
         }
 
         private static string UnprotectPassword(string protectedPassword)
         {
             byte[] cipherBytes = Convert.FromBase64String(protectedPassword);
 
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(cipherBytes, null, DataProtectionScope.CurrentUser));
+            }
+            catch (CryptographicException)
+            {
+                // A value stored by an earlier version, with the key derived from the user name.
+            }
+
             using (Aes aes = Aes.Create())
             {
-                // Must match ProtectPassword exactly, or the stored value cannot be read back.
+                // The earlier version's key and IV: one derivation, the first 32 bytes the key,
+                // the next 16 the IV.
                 using (Rfc2898DeriveBytes keyDerivation = new Rfc2898DeriveBytes(Environment.UserName + "|WOMapper", Encoding.UTF8.GetBytes("WOMapperPasswordSalt"), 10000))
                 {
                     aes.Key = keyDerivation.GetBytes(32);

@@ -78,6 +78,10 @@ namespace WOMapper.Tests
             Assert.Equal(Settings.HashPassword("s3cret"), settings.PasswordHash);
             Assert.Equal("s3cret", settings.GetPassword());
             Assert.Equal("token", settings.HubAccessToken);
+            string firstProtected = settings.ProtectedPassword;
+            settings.SetPassword("s3cret");
+            Assert.NotEqual(firstProtected, settings.ProtectedPassword);
+            Assert.Equal("s3cret", settings.GetPassword());
 
             settings.ProtectedPassword = "garbage";
             Assert.Equal(string.Empty, settings.GetPassword());
