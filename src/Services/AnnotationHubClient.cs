@@ -79,12 +79,11 @@ namespace WOMapper.Services
             // The base address ends in a slash, so relative paths such as "maps" or "export?..."
             // are appended to it instead of replacing its last segment. Each request is limited to
             // 15 seconds.
-            var httpClient = new HttpClient
+            return new HttpClient
             {
                 BaseAddress = new Uri(Properties.Settings.Default.HubBaseUrl, UriKind.Absolute),
                 Timeout = TimeSpan.FromSeconds(15)
             };
-            return httpClient;
         }
 
         private static async Task<HttpResponseMessage> SendAsyncWithHandling(Func<Task<HttpResponseMessage>> sendFunc, string requestPath)
