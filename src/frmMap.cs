@@ -373,10 +373,9 @@ namespace WOMapper
             // Try to load last selected map or prompt selection.
             if (!string.IsNullOrEmpty(_settings.CurrentMapName))
             {
-                _currentMapName = _settings.CurrentMapName!;
-                if (!MapManager.MapExists(_currentMapName))
+                if (!MapManager.MapExists(_settings.CurrentMapName!))
                 {
-                    MessageBox.Show($"Map '{_currentMapName}' not found. Please select a map.");
+                    MessageBox.Show($"Map '{_settings.CurrentMapName}' not found. Please select a map.");
                     PromptMapSelection();
                 }
             }
@@ -391,7 +390,7 @@ namespace WOMapper
                 _currentMapName = maps[0];
                 _settings.CurrentMapName = _currentMapName;
             }
-            LoadMap(_currentMapName);
+            LoadMap(_settings.CurrentMapName!);
 
             // Load filter settings
             chkDeeds.Checked = _settings.ShowDeeds;

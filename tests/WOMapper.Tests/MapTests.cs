@@ -67,6 +67,30 @@ namespace WOMapper.Tests
             var cave = new CaveTileList(1, 1);
             cave.LoadFromFile(MapManager.GetCaveFilePath("Start"));
             Assert.Equal(CaveTileEnum.Iron, cave.GetTile(3, 4));
+
+            // With the image gone, the messages and the map manager are closed and the window
+            // with no map is closed: the missing map's annotations stay as they were.
+            File.Delete(MapManager.GetMapFilePath("Start"));
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        dialog.Close();
+                    }
+                };
+                timer.Start();
+                using (var form = new frmMap(saved, null))
+                {
+                    form.Show();
+                    Assert.Equal("WOMapper - Map: (no map) - Selected: Rock", form.Text);
+                    form.Close();
+                }
+            }
+            annotations.Clear();
+            annotations.LoadFromFile(MapManager.GetAnnotationsFilePath("Start"), "Start");
+            Assert.Equal("Home", Assert.Single(annotations).Label);
         }
 
         [Fact]
